@@ -11,6 +11,7 @@ namespace SelneNex.Tests
     /// <summary>The portal's API on this machine: answers one request with the given Status reply.</summary>
     sealed class Portal : IDisposable
     {
+        public const string Download = "http://127.0.0.1/SelneNex.apk";
         readonly HttpListener listener = new HttpListener();
         public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
         /// <summary>The path of the request served.</summary>
@@ -30,6 +31,13 @@ namespace SelneNex.Tests
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
             return context.Request.Url.AbsolutePath;
+        }
+
+        /// <summary>Points the update check at a portal, as the stand-in phone does.</summary>
+        public static void PointAt(string url)
+        {
+            Constants.GetVersion = Constants.GetVersion.Replace(Constants.UrlBase, url);
+            Constants.UrlBase = url;
         }
 
         public static int FreePort()
