@@ -31,8 +31,7 @@ namespace Phone
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(this);
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName,
                 (page, alert) => Console.WriteLine($"alert: {alert.Title} {alert.Message} [{alert.Cancel}]"));
-            Constants.GetVersion = Constants.GetVersion.Replace(Constants.UrlBase, portalUrl);
-            Constants.UrlBase = portalUrl;
+            PointAt(portalUrl);
             VersionTracking.CurrentBuild = installedBuild;
             App = new App();
             App.ModalPushed += (sender, e) => { Modal = e.Modal; Console.WriteLine("shows " + e.Modal.GetType().Name); };
@@ -45,6 +44,13 @@ namespace Phone
                 Console.WriteLine("goes back");
             };
             Console.WriteLine("shows WebPageLoad " + ((UrlWebViewSource)Web.Source).Url);
+        }
+
+        /// <summary>Points the update check at the portal; UrlBase follows so that a later start can do it again.</summary>
+        public static void PointAt(string portalUrl)
+        {
+            Constants.GetVersion = Constants.GetVersion.Replace(Constants.UrlBase, portalUrl);
+            Constants.UrlBase = portalUrl;
         }
 
         /// <summary>The user taps a link in the web view; true when the web view loads it.</summary>

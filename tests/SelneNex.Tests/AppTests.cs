@@ -28,7 +28,7 @@ namespace SelneNex.Tests
         /// <summary>Starts the app on the stand-in phone and waits for its update check to end.</summary>
         static StandInPhone Start(string result, string errorCode = "1", string installed = "1.2")
         {
-            using var portal = new Portal(result, errorCode, Portal.Download);
+            using var portal = new Portal(result, errorCode);
             var mainThread = new MainThread();
             var outer = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(mainThread);

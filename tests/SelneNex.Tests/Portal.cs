@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace SelneNex.Tests
 {
-    /// <summary>The portal's API on this machine: answers one request with the given Status reply.</summary>
+    /// <summary>The portal's API on this machine: answers one request with a Status reply whose ErrorMessage is Download.</summary>
     sealed class Portal : IDisposable
     {
         public const string Download = "http://127.0.0.1/SelneNex.apk";
@@ -17,11 +17,11 @@ namespace SelneNex.Tests
         /// <summary>The path of the request served.</summary>
         public readonly Task<string> Served;
 
-        public Portal(string result, string errorCode, string errorMessage)
+        public Portal(string result, string errorCode)
         {
             listener.Prefixes.Add(Url);
             listener.Start();
-            Served = Serve($"{{\"Result\":\"{result}\",\"ErrorCode\":\"{errorCode}\",\"ErrorMessage\":\"{errorMessage}\"}}");
+            Served = Serve($"{{\"Result\":\"{result}\",\"ErrorCode\":\"{errorCode}\",\"ErrorMessage\":\"{Download}\"}}");
         }
 
         async Task<string> Serve(string reply)
@@ -31,13 +31,6 @@ namespace SelneNex.Tests
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
             return context.Request.Url.AbsolutePath;
-        }
-
-        /// <summary>Points the update check at a portal, as the stand-in phone does.</summary>
-        public static void PointAt(string url)
-        {
-            Constants.GetVersion = Constants.GetVersion.Replace(Constants.UrlBase, url);
-            Constants.UrlBase = url;
         }
 
         public static int FreePort()

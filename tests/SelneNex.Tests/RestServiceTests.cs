@@ -9,8 +9,8 @@ namespace SelneNex.Tests
         [Fact]
         public async Task GetVersionReadsThePortalsReply()
         {
-            using var portal = new Portal("1.3", "1", Portal.Download);
-            Portal.PointAt(portal.Url);
+            using var portal = new Portal("1.3", "1");
+            Phone.Phone.PointAt(portal.Url);
 
             var status = await new RestService().GetVersion();
 
@@ -23,7 +23,7 @@ namespace SelneNex.Tests
         [Fact]
         public async Task GetVersionWithNothingListeningReturnsErrorCode2()
         {
-            Portal.PointAt("http://127.0.0.1:" + Portal.FreePort() + "/");
+            Phone.Phone.PointAt("http://127.0.0.1:" + Portal.FreePort() + "/");
 
             var status = await new RestService().GetVersion();
 
