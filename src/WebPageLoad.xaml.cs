@@ -74,11 +74,10 @@ namespace SelneNex
                 if (Result.ErrorCode == "1")
                 {
                     appvirsion = Result;
-                    // Versions compare as decimals, e.g. server "1.10" equals 1.1 and is not newer
-                    // than build "1.2".
-                    if (decimal.Parse(Result.Result) > decimal.Parse(VersionTracking.CurrentBuild))
+                    // Versions compare part by part, e.g. server "1.10" is newer than build "1.2".
+                    if (Version.Parse(Result.Result) > Version.Parse(VersionTracking.CurrentBuild))
                     {
-                        // Both version strings must parse as decimals or the catch shows an alert.
+                        // Both version strings must parse as versions or the catch shows an alert.
                         Navigation.PushModalAsync(new UpdateAppVersion(Result));
                     }
 

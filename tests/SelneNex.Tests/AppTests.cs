@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Threading;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -48,14 +49,23 @@ namespace SelneNex.Tests
         }
 
         [Theory]
-        [InlineData("1.3", "1", true)]
-        [InlineData("1.10", "1", false)]
-        [InlineData("1.3", "2", false)]
-        public void UpdateScreenShowsForANewerVersionOnly(string result, string errorCode, bool shown)
+        [InlineData("1.3", "1.2", "", "1", true)]
+        [InlineData("1.10", "1.2", "", "1", true)]
+        [InlineData("1.2", "1.10", "", "1", false)]
+        [InlineData("2.0", "1.10", "de-DE", "1", true)]
+        [InlineData("1.3", "1.2", "", "2", false)]
+        public void UpdateScreenShowsForANewerVersionOnly(string result, string installed, string culture, string errorCode, bool shown)
         {
-            var phone = Start(result, errorCode);
-
-            Assert.Equal(shown, phone.Modal is UpdateAppVersion);
+            var outer = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                Assert.Equal(shown, Start(result, errorCode, installed).Modal is UpdateAppVersion);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = outer;
+            }
         }
 
         [Fact]
