@@ -34,10 +34,10 @@ namespace SelneNex.Services
                 HttpResponseMessage response = await _client.GetAsync(uri).ConfigureAwait(false);
                 if (response.IsSuccessStatusCode)
                 {
-                    string Responcedata = response.Content.ReadAsStringAsync().Result;
+                    string responseData = response.Content.ReadAsStringAsync().Result;
                     // Fields come from the server JSON; a non-success status leaves an empty
                     // Status with ErrorCode null.
-                    st = JsonConvert.DeserializeObject<Status>(Responcedata);
+                    st = JsonConvert.DeserializeObject<Status>(responseData);
                 }
             }
             catch (Exception ex)
