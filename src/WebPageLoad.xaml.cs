@@ -63,7 +63,6 @@ namespace SelneNex
 
         private async void CheckAppVersion()
         {
-            Status appvirsion = new Status();
             try
             {
               
@@ -73,7 +72,6 @@ namespace SelneNex
 
                 if (Result.ErrorCode == "1")
                 {
-                    appvirsion = Result;
                     // Versions compare part by part, e.g. server "1.10" is newer than build "1.2".
                     if (Version.Parse(Result.Result) > Version.Parse(VersionTracking.CurrentBuild))
                     {
