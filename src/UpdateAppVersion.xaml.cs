@@ -10,7 +10,7 @@ namespace SelneNex
     public partial class UpdateAppVersion : ContentPage
     {
         #region "Declaration"
-        Status st1 = new Status();
+        Status status = new Status();
         #endregion
         #region "Methods"
         /// <summary>
@@ -18,7 +18,7 @@ namespace SelneNex
         /// </summary>
         public UpdateAppVersion(Status st)
         {
-            st1 = st;
+            status = st;
             InitializeComponent();
         }
 
@@ -26,7 +26,7 @@ namespace SelneNex
         {
             // ErrorMessage carries the download address here, so it must hold an absolute URI or
             // Uri throws.
-            Launcher.OpenAsync(new Uri("" + st1.ErrorMessage + ""));
+            Launcher.OpenAsync(new Uri("" + status.ErrorMessage + ""));
         }
         #endregion
     }
